@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class HiddenSwagScript : MonoBehaviour 
+{
+
+	public HiddenSwagScript () {}
+	
+
+	// Update is called once per frame
+	void Update () 
+	{
+		// Spins about the vertical axis at 100 degrees per second, whatever the frame rate.
+		transform.Rotate (Vector3.up * Time.deltaTime * 100);
+	}
+
+	void OnTriggerEnter(Collider other) 
+	{
+		
+	}
+
+}
