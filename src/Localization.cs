@@ -47,8 +47,8 @@ public class Localization : MonoBehaviour
 			DontDestroyOnLoad(gameObject);
 			i = this;
 			readCSV();
-			// Startup always uses English; the saved preference is not read here.
-			int sl = (int)SystemLanguage.English;
+			// Starts in the saved language, English where none is saved.
+			int sl = SaveGame.GetInt(LANGUAGE_PREF, (int)SystemLanguage.English);
 			currentLanguage = (SystemLanguage)sl;
 
 			detectLanguage((SystemLanguage)sl);
