@@ -16,7 +16,8 @@ public class HiddenSwagScript : MonoBehaviour
 
 	void OnTriggerEnter(Collider other) 
 	{
-		
+		// A car drove into it: collected, it disappears.
+		gameObject.SetActive(false);
 	}
 
 }
