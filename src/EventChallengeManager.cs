@@ -359,8 +359,27 @@ public class EventChallengeManager : MonoBehaviour
         EventChallengeProgress.CheckNightEventUnlock(eventID, unlockAchievement);
     }
 
+    /// <summary>
+    /// Completes the running event's custom challenge challengeID, when eventID names that event.
+    /// </summary>
     public void CompleteCustomChallenge(string eventID, string challengeID)
     {
+        if (ReplayManager.Instance().CurrentState == ReplayManager.ReplayState.Playback)
+        {
+            return;
+        }
+
+        if (currentEvent != null && currentEventData != null && challengesActive && currentEvent.eventID.ToString() == eventID)
+        {
+            for (int i = 0; i < currentEvent.challenge.Length; ++i)
+            {
+                if (currentEvent.challenge[i].challengeType == EventChallengeType.custom &&
+                    currentEvent.challenge[i].challengeID == challengeID && !currentEventCompletionStates[i])
+                {
+                    CompleteChallenge(i);
+                }
+            }
+        }
     }
 
 
@@ -546,21 +565,26 @@ public class EventChallengeManager : MonoBehaviour
                         bool completed = UpdateChallengeCompletion(currentEvent.challenge[i]);
                         if (completed)
                         {
-                            EventNotification.AddMessage(GetDescriptionForChallenge(currentEvent.challenge[i]));
-                            Debug.Log("Completed Challenge: " + GetDescriptionForChallenge(currentEvent.challenge[i]));
-                            currentEventCompletionStates[i] = true;
-
-                            // these state update calls are required for when the event is exited early.
-                            currentEventData.finishedAnyChallenges = true;
-                            // Checked on every new completion, not only at the end, so the
-                            // achievement still unlocks if the player leaves before the event
-                            // ends.
-                            CheckNightEventAchievement();
+                            CompleteChallenge(i);
                         }
                     }
                 }
             }
         }
+    }
+
+    private void CompleteChallenge(int i)
+    {
+        EventNotification.AddMessage(GetDescriptionForChallenge(currentEvent.challenge[i]));
+        Debug.Log("Completed Challenge: " + GetDescriptionForChallenge(currentEvent.challenge[i]));
+        currentEventCompletionStates[i] = true;
+
+        // these state update calls are required for when the event is exited early.
+        currentEventData.finishedAnyChallenges = true;
+        // Checked on every new completion, not only at the end, so the
+        // achievement still unlocks if the player leaves before the event
+        // ends.
+        CheckNightEventAchievement();
     }
 
     private void CheckNightEventAchievement()

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ScreenManager : MonoBehaviour
+{
+	public bool nightEvent;
+
+	public bool IsNightEvent()
+	{
+		return nightEvent;
+	}
+}
