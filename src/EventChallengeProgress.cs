@@ -33,8 +33,9 @@ public class EventChallengeProgress : MonoBehaviour
 	// Once all the event's challenges are done, its night event is unlocked for good.
 	public static void CheckNightEventUnlock(Leaderboard eventID, bool unlockAchievement)
 	{
-		EventChallengeManager manager = EventChallengeManager.Instance();
-		if (unlockAchievement && manager.GetNumChallengesComplete(eventID) == manager.GetNumChallenges(eventID))
+		int numChallenges, numComplete;
+		EventChallengeManager.Instance().GetEventChallengeInfo(eventID, out numChallenges, out numComplete);
+		if (unlockAchievement && numComplete == numChallenges)
 		{
 			SaveGame.SetInt(PlayerPrefsConstants.NIGHT_EVENT_UNLOCKED + eventID, 1);
 			SaveGame.Save();
