@@ -259,11 +259,12 @@ public class EventChallengeManager : MonoBehaviour
         roundFinished = false;
         this.currentEvent = FindEvent(eventID);
 
-        // With no definition, currentEvent stays null, and Update and the notify methods then do
-        // nothing for this race.
+        // With no definition, currentEvent and currentEventData are cleared, and Update and the
+        // notify methods then do nothing for this race.
         if (this.currentEvent == null)
         {
             Debug.LogWarning("Couldn't find Challenge event definition for: " + eventID);
+            currentEventData = null;
             return;
         }
 
@@ -687,7 +688,7 @@ public class EventChallengeManager : MonoBehaviour
             case EventChallengeType.full_throttle_with_points: return string.Empty;
             case EventChallengeType.track_time: return string.Format("{0}", SecondsToMinutesAndSeconds((int)currentEventData.trackTime));
             case EventChallengeType.track_time_no_crash: return string.Format("{0}/{1}", SecondsToMinutesAndSeconds((int)currentEventData.trackTime), currentEventData.numCrashes);
-            case EventChallengeType.points_from_drift_lines: return string.Format("{0}", currentEventData.pointsFromDriftLines.ToString("#,#"));
+            case EventChallengeType.points_from_drift_lines: return string.Format("{0}", (currentEventData.pointsFromDriftLines == 0) ? "0" : currentEventData.pointsFromDriftLines.ToString("#,#"));
             case EventChallengeType.execute_x_perfect_drift_lines: return string.Format("{0}", currentEventData.perfectDriftLines.ToString());
             case EventChallengeType.custom: return string.Empty;
             default: return "ERROR: not defined.";

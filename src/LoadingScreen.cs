@@ -31,7 +31,7 @@ public class LoadingScreen : MonoBehaviour {
 
 			// With activation held back, progress stops at 0.9, so reaching it means the scene has
 			// finished loading.
-			if(async.progress >= 0.9f)
+			if(async.progress >= 0.9f && !async.allowSceneActivation)
 			{
 				// When a hint is shown, switching waits until 4.5 seconds have passed so the hint
 				// can be read.

@@ -98,6 +98,10 @@ public class EventChallengeTests : World
 		Assert.True(manager.GetChallengeCompletionStates(Leaderboard.Event1)[4]);
 		Assert.Equal(HintManager.HintSpecialType.NoDrifting, HintManager.instance.specialCircumstance);
 		Assert.True(GUI_LoadingScreenHint.showHintOnLoad);
+
+		// An event with no challenges after one that had them.
+		manager.NotifyEventStarted((Leaderboard)99);
+		manager.NotifyEventEnded(true);
 	}
 
 	[Fact]
