@@ -18,15 +18,15 @@ public class LoadCarColor : MonoBehaviour
 	{
 		if (!isGhost)
 		{
-			int carId = SaveGame.GetInt(PlayerPrefsConstants.SELECTED_COLOR, 0);
+			int colorId = SaveGame.GetInt(PlayerPrefsConstants.SELECTED_COLOR, 0);
 			// During replay playback the recorded colour overrides the saved one.
 			if (ReplayManager.Instance().CurrentState == ReplayManager.ReplayState.Playback &&
 				ReplayManager.Instance().CurrentReplayData() != null)
 			{
-				carId = ReplayManager.Instance().CurrentReplayData().carColor;
+				colorId = ReplayManager.Instance().CurrentReplayData().carColor;
 			}
 
-			SetColor (carId);
+			SetColor (colorId);
 		}
 	}
 

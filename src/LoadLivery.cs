@@ -47,16 +47,16 @@ public class LoadLivery : MonoBehaviour {
 
 	public void LoadAndSaveRandomLivery()
 	{	
-		int lastCarId = SaveGame.GetInt(PlayerPrefsConstants.SELECTED_LIVERY, 0);
-		int newCarId = lastCarId;
-		while(newCarId == lastCarId)
+		int lastLiveryId = SaveGame.GetInt(PlayerPrefsConstants.SELECTED_LIVERY, 0);
+		int newLiveryId = lastLiveryId;
+		while(newLiveryId == lastLiveryId)
 		{
 			// Picks 0 to 3, excluding the upper bound 4, and retries until it differs from the
 			// saved id.
-			newCarId = UnityEngine.Random.Range(0, 4);
+			newLiveryId = UnityEngine.Random.Range(0, 4);
 		}
 		
-		SaveGame.SetInt(PlayerPrefsConstants.SELECTED_LIVERY, newCarId);
+		SaveGame.SetInt(PlayerPrefsConstants.SELECTED_LIVERY, newLiveryId);
 		SaveGame.Save();
 		Load();
 	}
