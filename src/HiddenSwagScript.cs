@@ -4,9 +4,6 @@ using UnityEngine.SceneManagement;
 public class HiddenSwagScript : MonoBehaviour 
 {
 
-	public HiddenSwagScript () {}
-	
-
 	// Update is called once per frame
 	void Update () 
 	{

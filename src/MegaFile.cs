@@ -133,13 +133,13 @@ public class MegaBezVector3KeyControl : MegaControl
 		InitKeys();
 	}
 
-	public void Move(Vector3 scl)
+	public void Move(Vector3 offset)
 	{
 		for ( int i= 0; i < Keys.Length; i++ )
 		{
-			Keys[i].val += scl;
-			Keys[i].intan += scl;
-			Keys[i].outtan += scl;
+			Keys[i].val += offset;
+			Keys[i].intan += offset;
+			Keys[i].outtan += offset;
 		}
 		InitKeys();
 	}
