@@ -48,10 +48,10 @@ public class Localization : MonoBehaviour
 			i = this;
 			readCSV();
 			// Starts in the saved language, English where none is saved.
-			int sl = SaveGame.GetInt(LANGUAGE_PREF, (int)SystemLanguage.English);
-			currentLanguage = (SystemLanguage)sl;
+			SystemLanguage sl = (SystemLanguage)SaveGame.GetInt(LANGUAGE_PREF, (int)SystemLanguage.English);
+			currentLanguage = sl;
 
-			detectLanguage((SystemLanguage)sl);
+			detectLanguage(sl);
 		}
 	}
 
